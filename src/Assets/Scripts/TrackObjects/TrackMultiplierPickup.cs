@@ -1,0 +1,24 @@
+using Assets.Scripts.Effects;
+using Assets.Scripts.GameSettings;
+using UnityEngine;
+
+namespace Assets.Scripts.TrackObjects
+{
+    public class TrackMultiplierPickup : TrackPickup
+    {
+        void OnTriggerEnter(Collider sender)
+        {
+            ModeSpecificGameSettings gameSettings = GameController.GetInstance().ModeSpecificSettings;
+            // The player body always collects it. The magnet collider collects it only while the
+            // multiplier magnet is active.
+            if (sender.tag == GeneralSettings.Tags.PlayerTag ||
+                (sender.tag == GeneralSettings.Tags.PlayerMagnetColliderTag && gameSettings.IsMultiplierMagnetActive) )
+            {
+                float multiplier = gameSettings.MultiplierPerPickup;
+                GameController.GetInstance().AddMultiplier(multiplier);
+
+                AfterCollision();
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Utility
+{
+    public static class Vector3Extension
+    {
+        public static void ChangeY(this Vector3 v, float deltaY)
+        {
+            v.y += deltaY;
+        }
+    }
+}
