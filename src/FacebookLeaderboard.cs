@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Leaderboard backed by the Facebook Graph API. Each fetch kind keeps a single callback field, so

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.SoundManagement;
 using Assets.Scripts;
 using Assets.Scripts.GameSettings;
 

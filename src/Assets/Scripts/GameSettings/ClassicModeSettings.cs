@@ -1,3 +1,4 @@
+using Assets.Scripts.Utility;
 using UnityEngine;
 
 namespace Assets.Scripts.GameSettings
@@ -16,7 +17,7 @@ namespace Assets.Scripts.GameSettings
 		private ClassicModeSettings(){
 			// The difficulty is static but assigned here, so it is set as soon as the first
 			// instance exists, before GetDifficulty can be called.
-			ClassicModeSettings.difficulty = new DifficultyDefinition("∞", -11.5f, 5f, 5, new Color(147.0f, 4.0f, 4.0f),true);
+			ClassicModeSettings.difficulty = new DifficultyDefinition("∞", -11.5f, 5f, 5, ColorExtension.CreateFromINT(147, 4, 4),true);
 		}
 
 		//=================================================================================

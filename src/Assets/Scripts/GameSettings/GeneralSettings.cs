@@ -371,11 +371,7 @@ namespace Assets.Scripts.GameSettings
                 }
             }
 
-            /// <summary>
-            /// Color takes components in the 0–1 range, so values like 147 are far above that range
-            /// as written.
-            /// </summary>
-            private static Color defaultBackgroundColor = new Color(147f, 4f, 4f);
+            private static Color defaultBackgroundColor = Utility.ColorExtension.CreateFromINT(147, 4, 4);
             public static Color DefaultBackgroundColor
             {
                 get
