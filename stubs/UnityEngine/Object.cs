@@ -176,6 +176,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         /// <summary>
         /// This object's components, then its active children's, depth first.
         /// </summary>
