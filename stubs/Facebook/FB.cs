@@ -4,7 +4,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.Json;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace Facebook.Unity
 {
@@ -169,15 +172,14 @@ namespace Facebook.Unity
         }
 
         /// <summary>
-        /// Logs out, and with forgetScores also empties the Graph's scores.
+        /// A fresh service: not initialized, nobody logged in and no scores.
         /// </summary>
-        public static void LogOut(bool forgetScores = false)
+        internal static void Reset()
         {
+            IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
-            if (forgetScores)
-            {
-                scores.Clear();
-            }
+            scores.Clear();
+            userNames.Clear();
         }
     }
 
