@@ -206,6 +206,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ABombPickupAlsoShieldsFromBombLevelFive()
+        {
+            Do("click Sample SelectSong", "run 1");
+            DropOnStar(Prefabs.BombPrefab);
+            Do("run 1");
+            Assert.False(Game.IsBuffActive(PlayerBuff.Shield));
+
+            BuyUpTo(UpgradableItems.Bomb, 5);
+            DropOnStar(Prefabs.BombPrefab, "RightSystem");
+            Do("run 1");
+            Assert.True(Game.IsBuffActive(PlayerBuff.Shield));
+        }
+
+        [Fact]
         public void RandomRingsAlwaysKeepAnOpenLane()
         {
             BuyUpTo(UpgradableItems.Shield, 15);

@@ -191,11 +191,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentsInChildren<T>().FirstOrDefault();
-        }
-
         private void CollectInChildren<T>(List<T> found)
         {
             found.AddRange(components.OfType<T>());
@@ -314,11 +309,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>()
         {
             return owner.GetComponentsInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
         }
     }
 

@@ -23,11 +23,6 @@ namespace UnityEngine
             get { return parentTransform == null ? this : parentTransform.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return children[index];
@@ -65,11 +60,6 @@ namespace UnityEngine
         private static float Divide(float value, float scale)
         {
             return scale == 0 ? 0 : value / scale;
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         /// <summary>
