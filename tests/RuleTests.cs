@@ -53,25 +53,16 @@ namespace Tests
             float timeSlow = arcade.TimeSlowDuration;
             int bombRange = arcade.BombRange();
 
-            foreach (UpgradableItems item in Enum.GetValues(typeof(UpgradableItems)))
-            {
-                BuyUpTo(item, 4);
-            }
+            BuyAllUpTo(4);
             Assert.Equal(cube, arcade.ScorePerScoreCube);
             Assert.Equal(bombRange, arcade.BombRange());
-            foreach (UpgradableItems item in Enum.GetValues(typeof(UpgradableItems)))
-            {
-                BuyUpTo(item, 5);
-            }
+            BuyAllUpTo(5);
             Assert.Equal(2 * cube, arcade.ScorePerScoreCube);
             Assert.Equal(2 * multiplier, arcade.MultiplierPerPickup);
             Assert.Equal(1.5f * shield, arcade.ShieldBubbleDuration);
             Assert.Equal(1.5f * timeSlow, arcade.TimeSlowDuration);
             Assert.True(arcade.BombRange() > bombRange);
-            foreach (UpgradableItems item in Enum.GetValues(typeof(UpgradableItems)))
-            {
-                BuyUpTo(item, 14);
-            }
+            BuyAllUpTo(14);
             Assert.Equal(4 * cube, arcade.ScorePerScoreCube);
             Assert.Equal(4 * multiplier, arcade.MultiplierPerPickup);
             Assert.Equal(2 * shield, arcade.ShieldBubbleDuration);
@@ -80,6 +71,14 @@ namespace Tests
             BuyUpTo(UpgradableItems.ScoreCube, 15);
             BuyUpTo(UpgradableItems.Multiplier, 15);
             Assert.True(arcade.IsScoreCubeMagnetActive && arcade.IsMultiplierMagnetActive);
+        }
+
+        private static void BuyAllUpTo(int level)
+        {
+            foreach (UpgradableItems item in Enum.GetValues(typeof(UpgradableItems)))
+            {
+                BuyUpTo(item, level);
+            }
         }
 
         [Fact]
