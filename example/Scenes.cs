@@ -141,8 +141,8 @@ namespace Example
             tapRectangleManager.Rectangle3 = MakeTapRectangle("TapRectangle3", tapRectangles);
             tapRectangleManager.Rectangle4 = MakeTapRectangle("TapRectangle4", tapRectangles);
 
-            GameObject shopDropdownButton = MakeShopMenu();
-            MakeGameOverScreen(shopDropdownButton);
+            MakeShopMenu();
+            MakeGameOverScreen();
             MakePauseMenu();
         }
 
@@ -223,9 +223,9 @@ namespace Example
         }
 
         /// <summary>
-        /// The shop starts off screen. Returns the game-over screen's button that opens it.
+        /// The shop starts off screen.
         /// </summary>
-        private static GameObject MakeShopMenu()
+        private static void MakeShopMenu()
         {
             GameObject shop = Make("ShopMenu");
             shop.transform.localPosition = new Vector3(0, ShopSettings.ShopMenuOffYPosition, 0);
@@ -248,12 +248,9 @@ namespace Example
                 itemUI.DescriptionTextField = Label(item + "Description", entry, string.Empty);
                 itemUI.LockedText = Label(item + "Locked", entry, string.Empty);
             }
-            GameObject dropdown = Make("ShopDropdownButton");
-            dropdown.AddComponent<Button>();
-            return dropdown;
         }
 
-        private static void MakeGameOverScreen(GameObject shopDropdownButton)
+        private static void MakeGameOverScreen()
         {
             GameObject screen = Make("GameOverScreen");
             Label("GameOverTitle", screen, "GAME OVER");
@@ -262,9 +259,9 @@ namespace Example
             gameOver.NewHighScoreText = Label("NewHighScore", screen, "NEW HIGH SCORE!");
             gameOver.RewardItems = Make("RewardItems", screen);
             gameOver.CurrencyGainField = Label("CurrencyGain", gameOver.RewardItems, string.Empty);
-            shopDropdownButton.transform.SetParent(screen.transform, false);
-            Label("ShopDropdownLabel", shopDropdownButton, "SHOP");
-            gameOver.ShopDropdownButton = shopDropdownButton;
+            gameOver.ShopDropdownButton = Make("ShopDropdownButton", screen);
+            gameOver.ShopDropdownButton.AddComponent<Button>();
+            Label("ShopDropdownLabel", gameOver.ShopDropdownButton, "SHOP");
         }
 
         private static void MakePauseMenu()
