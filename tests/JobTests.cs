@@ -195,6 +195,7 @@ namespace Tests
             Play("Arcade");
             Game.AddScore(1000);
             DropOnStar(Prefabs.ObstaclePrefab);
+            DropOnStar(Prefabs.ObstaclePrefab, "RightSystem");
             Do("run 1");
 
             Assert.True(Game.IsGameover);

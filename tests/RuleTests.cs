@@ -256,11 +256,14 @@ namespace Tests
         {
             GameModeManager.GetInstance().SetRhythmMode(new TextAsset("-55\n5\n5\n0\n000000|000000\n"), new AudioClip("Test"));
             Do("run 20");
+            Assert.True(Game.IsGameover);
             Assert.True(Shown("GameOverScreen"));
+            Assert.True(Shown("NewHighScore"));
 
             Find("GameOverScreen").SetActive(false);
-            Do("run 20");
+            Do("key Escape", "run 1", "key Escape", "run 20");
             Assert.False(Shown("GameOverScreen"));
+            Assert.Equal(0f, Time.timeScale);
         }
 
         [Fact]

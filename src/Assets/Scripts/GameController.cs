@@ -113,6 +113,10 @@ namespace Assets.Scripts
 
         public void SetGameOver()
         {
+            if (this.IsGameover)
+            {
+                return;
+            }
             this.IsGameover = true;
             // A tie also counts, so matching the high score posts it again. The score is truncated
             // to int and posted only if the leaderboard is connected at that moment.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.TrackObjects;
-using Assets.Scripts.UI;
 using Assets.Scripts.GameSettings;
 
 namespace Assets.Scripts.RingSpawnManager
@@ -32,7 +31,7 @@ namespace Assets.Scripts.RingSpawnManager
                 // fires only after the final ring has passed, and it ends the run.
                 if (LastRing.transform.position.z < GeneralSettings.Track.DespawnTriggerZPosition)
                 {
-                    GameOverScreen.GetInstance().Activate();
+                    GameController.GetInstance().SetGameOver();
                     return;
                 }
             }
