@@ -112,7 +112,7 @@ namespace Tests
             Transform leftTrack = Find("LeftSystem").GetComponent<SystemController>().Track.transform;
             Transform leftStar = Find("LeftSystem").GetComponent<SystemController>().PlayerStar.transform;
             Assert.InRange(ZAngle(leftTrack), -59f, -1f);
-            Assert.NotEqual(0f, leftStar.localRotation.x);
+            Assert.InRange(leftStar.localRotation.x, -0.39f, -0.01f);
 
             Do("key RightArrow", "run 30");
             Assert.Equal(-60f, ZAngle(leftTrack), 2);

@@ -24,7 +24,7 @@ namespace Assets.Scripts
         {
             // Stores how far is left to turn. Update works it off at MaxSpinningVelocity degrees
             // per second with the opposite sign, so 90° at 180°/s takes 0.5 s.
-            remainRotation = degree - currentRotation;
+            remainRotation = currentRotation - degree;
         }
 
         public void ResetStarRotation()
