@@ -4,7 +4,7 @@ namespace Assets.Scripts.Utility
 {
     public static class Vector3Extension
     {
-        public static void ChangeY(this Vector3 v, float deltaY)
+        public static void ChangeY(ref this Vector3 v, float deltaY)
         {
             v.y += deltaY;
         }
