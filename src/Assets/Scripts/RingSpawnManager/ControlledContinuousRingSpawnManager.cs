@@ -59,11 +59,7 @@ namespace Assets.Scripts.RingSpawnManager
             string currentRing = map[currentMapIndex];
             currentMapIndex++;
             // Rows that are not exactly six characters long place nothing on the ring.
-            if (currentRing.Length != 6)
-            {
-                return;
-            }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 6 && currentRing.Length == 6; i++)
             {
                 char item = currentRing[i];
                 // Init the prefab to the "no item' status
