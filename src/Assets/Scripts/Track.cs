@@ -64,6 +64,7 @@ namespace Assets.Scripts
                 {
                     ring.Dispose();
                     trackEntityRingList.Remove(ring);
+                    --i;
                 }
                 else
                 {
