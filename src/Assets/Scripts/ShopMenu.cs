@@ -55,9 +55,7 @@ namespace Assets.Scripts
             // still runs while timeScale is 0.
             if(currentYPosition != targetYPosition)
             {
-                float currentFrameSlideVelocity = ShopSettings.ShopMenuSlideVelocity;
-
-                float currentFrameSlideDistance = currentFrameSlideVelocity;
+                float currentFrameSlideDistance = ShopSettings.ShopMenuSlideVelocity;
                 // When closer than one step, the menu snaps onto the target, and x and z are reset
                 // to 0.
                 if (System.Math.Abs(currentYPosition - targetYPosition) < currentFrameSlideDistance)

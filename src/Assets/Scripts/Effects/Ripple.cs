@@ -14,12 +14,9 @@ namespace Assets.Scripts.Effects
         private Color oldColor;
         void Update()
         {
-            var transform = this.transform;
-            var localScale = transform.localScale;
-
             // The scale is multiplied once per frame and not by deltaTime, so growth depends on
             // frame rate. Values above 1 grow.
-            transform.localScale = localScale*ExpandVelocity;
+            transform.localScale = transform.localScale*ExpandVelocity;
 
             float alphaDecay = alphaPerSecond * Time.deltaTime;
             if(meshRen.material.color.a - alphaDecay <= 0)

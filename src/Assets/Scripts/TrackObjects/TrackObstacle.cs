@@ -40,9 +40,8 @@ namespace Assets.Scripts.TrackObjects
                     // way.
                     if (GameSaveManager.GetInstance().GetUpgradeProgress(UpgradableItems.Shield) < 15)
                     {
-                        GameController currentGameController = GameController.GetInstance();
-                        currentGameController.RemoveBuff(PlayerBuff.Shield);
-                        currentGameController.AddBuff(PlayerBuff.Shield, 0.5f);
+                        gameController.RemoveBuff(PlayerBuff.Shield);
+                        gameController.AddBuff(PlayerBuff.Shield, 0.5f);
                     }
                     this.gameObject.SetActive(false);
                 }
