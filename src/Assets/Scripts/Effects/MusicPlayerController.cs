@@ -16,9 +16,9 @@ namespace Assets.Scripts.Effects
 
         public void StopMusic()
         {
-            var AudioSource = this.GetComponent<AudioSource>();
+            var audioSource = this.GetComponent<AudioSource>();
         
-            AudioSource.Stop();
+            audioSource.Stop();
         }
         
         void Start()
@@ -26,32 +26,30 @@ namespace Assets.Scripts.Effects
             // Set in Start rather than Awake, so GetInstance returns null until this object has
             // started.
             instance = this;
-            var AudioSource = this.GetComponent<AudioSource>();
+            var audioSource = this.GetComponent<AudioSource>();
 
             if(GameModeManager.CurrentGameMode == GameModes.Rhythm)
             {
-                AudioSource.clip = GameModeManager.GetInstance().Song;
-                AudioSource.loop = false;
+                audioSource.clip = GameModeManager.GetInstance().Song;
+                audioSource.loop = false;
             }
 
-            AudioSource.enabled = true;
-            AudioSource.Play();
+            audioSource.enabled = true;
+            audioSource.Play();
         }
 
         void Update()
         {
-            MusicPlayerController[] foundMusicPlayers = FindObjectsOfType<MusicPlayerController>();
-
-            var AudioSource = this.GetComponent<AudioSource>();
+            var audioSource = this.GetComponent<AudioSource>();
             // Music follows the game pause. A time scale of zero pauses playback, and any other
             // value resumes it.
             if (Time.timeScale == 0)
             {
-                AudioSource.Pause();
+                audioSource.Pause();
             }
             else
             {
-                AudioSource.UnPause();
+                audioSource.UnPause();
             }
         }
     }

@@ -32,7 +32,6 @@ namespace Assets.Scripts.UI
         public void Activate(bool? isSenderSystemLeft = null)
         {
             MusicPlayerController.GetInstance().StopMusic();
-            EffectController.GetInstance();
 
             // A timeScale of 0 halts deltaTime-driven motion while the screen is up.
             Time.timeScale = 0;
