@@ -185,9 +185,9 @@ public class FacebookLeaderboard : ILeaderboard
         int userScore = 0;
 
         // A response without "data" leaves the list empty, so the delegate still fires, with 0.
-        if (result.ResultDictionary.TryGetValue("data", out object scoresh))
+        if (result.ResultDictionary.TryGetValue("data", out object data))
         {
-            scoresList = (List<object>)scoresh;
+            scoresList = (List<object>)data;
         }
         foreach (object score in scoresList)
         {
@@ -220,9 +220,9 @@ public class FacebookLeaderboard : ILeaderboard
         Debug.Log(result.RawResult);
         List<object> scoresList = new List<object>();
 
-        if (result.ResultDictionary.TryGetValue("data", out object scoresh))
+        if (result.ResultDictionary.TryGetValue("data", out object data))
         {
-            scoresList = (List<object>)scoresh;
+            scoresList = (List<object>)data;
         }
         List<ILeaderboardEntry> leaderboardEntries = ParseScoresData(scoresList);
 

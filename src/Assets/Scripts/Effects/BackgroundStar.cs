@@ -26,16 +26,16 @@ namespace Assets.Scripts.Effects
 
         private void Update()
         {
-            Vector3 trueOriginPositionVector = transform.localPosition;
+            Vector3 localPosition = transform.localPosition;
             // Stars are removed past either side or below YBoundry, so YBoundry is the lower edge
             // in local space.
-            if ((trueOriginPositionVector.x < -1 * XBoundry || trueOriginPositionVector.x > XBoundry || trueOriginPositionVector.y < YBoundry))
+            if ((localPosition.x < -1 * XBoundry || localPosition.x > XBoundry || localPosition.y < YBoundry))
             {
                 Destroy(gameObject);
             }
             else
             {
-                transform.localPosition = trueOriginPositionVector + velocity * Time.deltaTime;
+                transform.localPosition = localPosition + velocity * Time.deltaTime;
                 spriteRenderer.enabled = BackgroundManager.GetInstance().IsStarActive;
             }
         }

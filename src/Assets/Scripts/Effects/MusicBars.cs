@@ -9,16 +9,16 @@ namespace Assets.Scripts.Effects
         // Use this for initialization
         void Start()
         {
-            float delta = GeneralSettings.Track.DistanceBetweenObstacleRings;
+            float distanceBetweenRings = GeneralSettings.Track.DistanceBetweenObstacleRings;
             float speed = GameController.GetInstance().ModeSpecificSettings.GetDifficulty().TrackMovementSpeed;
 
             // This is the number of seconds between rings. 10 units at speed 20 gives 0.5, so the
             // animation runs at speed 1.5.
-            float offset = Mathf.Abs(delta / speed);
+            float secondsBetweenRings = Mathf.Abs(distanceBetweenRings / speed);
 
             var anim = this.GetComponent<Animator>();
 
-            anim.speed = 0.75f / offset;
+            anim.speed = 0.75f / secondsBetweenRings;
         }
     }
 }

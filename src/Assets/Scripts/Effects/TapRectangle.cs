@@ -5,21 +5,21 @@ namespace Assets.Scripts.Effects
 {
     public class TapRectangle : MonoBehaviour
     {
-        private float Duration;
+        private float timeLeft;
 
         /// <summary>
         /// Only restarts the timer and does not activate the object.
         /// </summary>
         public void Activate()
         {
-            Duration = GeneralSettings.Effects.TapRectangleVisibleDuration;
+            timeLeft = GeneralSettings.Effects.TapRectangleVisibleDuration;
         }
 
         public void Update()
         {
-            Duration -= Time.deltaTime;
+            timeLeft -= Time.deltaTime;
             // Hidden rather than destroyed, so the same rectangle can be shown again.
-            if (Duration <= 0)
+            if (timeLeft <= 0)
             {
                 gameObject.SetActive(false);
             }

@@ -76,9 +76,9 @@ namespace Assets.Scripts.RingSpawnManager
             newRing.transform.localPosition = new Vector3(0, 0, 0);
 
             // Set position
-            Vector3 previousTransform = newRing.transform.position;
+            Vector3 ringPosition = newRing.transform.position;
             float spawnPosition = lastRing != null ? lastRing.transform.position.z : SpawnTriggerZPosition;
-            newRing.transform.position = new Vector3(previousTransform.x, previousTransform.y, spawnPosition + DistanceBetweenObstacleRings);
+            newRing.transform.position = new Vector3(ringPosition.x, ringPosition.y, spawnPosition + DistanceBetweenObstacleRings);
 
             return newTrackRing;
         }
