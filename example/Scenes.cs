@@ -85,7 +85,7 @@ namespace Example
             camera.AddComponent<VerticleDecayingShaking>();
 
             GameObject prefabManagerObject = Make("PrefabManager");
-            prefabManagerObject.tag = GeneralSettings.Tags.PrafabManagerTag;
+            prefabManagerObject.tag = GeneralSettings.Tags.PrefabManagerTag;
             GameObject prefabs = Make("Prefabs", prefabManagerObject);
             prefabs.SetActive(false);
             PrefabManager prefabManager = prefabManagerObject.AddComponent<PrefabManager>();

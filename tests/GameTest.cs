@@ -111,7 +111,7 @@ namespace Tests
 
         protected static PrefabManager Prefabs
         {
-            get { return PrefabManager.GetIntance(); }
+            get { return PrefabManager.GetInstance(); }
         }
 
         /// <summary>

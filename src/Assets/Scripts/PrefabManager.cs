@@ -18,7 +18,7 @@ namespace Assets.Scripts
         /// <summary>
         /// Null until some PrefabManager's Start has run.
         /// </summary>
-        public static PrefabManager GetIntance()
+        public static PrefabManager GetInstance()
         {
             return instance;
         }

@@ -29,7 +29,7 @@ namespace Assets.Scripts.Effects
 
         public void BombEffect(Vector3 origin)
         {
-            GameObject explosion = Instantiate(PrefabManager.GetIntance().BombExplosionPrefab);
+            GameObject explosion = Instantiate(PrefabManager.GetInstance().BombExplosionPrefab);
             explosion.GetComponent<BombExplosion>().SetOrigin(origin);
         }
 

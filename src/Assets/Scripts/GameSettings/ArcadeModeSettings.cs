@@ -152,7 +152,7 @@ namespace Assets.Scripts.GameSettings
 		//=================================================================================
 		// Unsupported stuff
 		//=================================================================================
-		public override void SetBackgroudnColor (Color c)
+		public override void SetBackgroundColor (Color c)
 		{
 			// The levels are fixed in this mode, as in Classic.
 			throw new System.NotImplementedException("Arcade mode background colour cannot be set in runtime!");

@@ -106,7 +106,7 @@ namespace Assets.Scripts.GameSettings
 		//=================================================================================
 		// Unsupported stuff
 		//=================================================================================
-		public override void SetBackgroudnColor (Color c)
+		public override void SetBackgroundColor (Color c)
 		{
 			// Colour and star display are fixed in this mode. Both setters throw, so callers must
 			// not change them while playing.

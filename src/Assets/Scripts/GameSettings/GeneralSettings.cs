@@ -101,7 +101,7 @@ namespace Assets.Scripts.GameSettings
             /// The minimum horizontal touch movement in one frame, in pixels, before a swipe
             /// counts.
             /// </summary>
-            public static float RegistrationThreshhold
+            public static float RegistrationThreshold
             {
                 get
                 {
@@ -242,7 +242,7 @@ namespace Assets.Scripts.GameSettings
                 }
             }
 
-            public static string PrafabManagerTag
+            public static string PrefabManagerTag
             {
                 get
                 {

@@ -18,7 +18,7 @@ namespace Assets.Scripts.GameSettings
         public abstract bool IsScoreCubeMagnetActive { get; }
         public abstract bool IsMultiplierMagnetActive { get; }
 
-        public abstract void SetBackgroudnColor(Color c);
+        public abstract void SetBackgroundColor(Color c);
         public abstract void SetBackgroundStarVisible(bool isStarOn);
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace Assets.Scripts.GameSettings
 				difficulty.TrackMovementSpeed = newSpeed;
 			}
 		}
-		public override void SetBackgroudnColor (Color c)
+		public override void SetBackgroundColor (Color c)
 		{
 			
 			difficulty.LevelBackgroundColor = c;

@@ -44,7 +44,7 @@ namespace Assets.Scripts.GameSettings
             { UpgradableItems.Bomb, new Dictionary<int, string>() },
         };
 
-        private static IDictionary<UpgradableItems, int> upgradeUnlockThreshhold = new Dictionary<UpgradableItems, int>()
+        private static IDictionary<UpgradableItems, int> upgradeUnlockThreshold = new Dictionary<UpgradableItems, int>()
         {
             { UpgradableItems.ScoreCube, 0 },
             { UpgradableItems.Multiplier, 5000 },
@@ -128,7 +128,7 @@ namespace Assets.Scripts.GameSettings
 
         public static int GetUpgradeUnlockThreshold(UpgradableItems upgrade)
         {
-            return upgradeUnlockThreshhold[upgrade];
+            return upgradeUnlockThreshold[upgrade];
         }
 
         public static bool CanPlayerAfford(UpgradableItems upgrade)

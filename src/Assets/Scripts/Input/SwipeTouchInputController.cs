@@ -89,7 +89,7 @@ namespace Assets.Scripts.Input
 
             // deltaPosition is the movement since the last frame, so slow drags under 3 pixels per
             // frame are ignored.
-            if (Math.Abs(swipeDistance) < GeneralSettings.Controls.RegistrationThreshhold)
+            if (Math.Abs(swipeDistance) < GeneralSettings.Controls.RegistrationThreshold)
             {
                 return;
             }

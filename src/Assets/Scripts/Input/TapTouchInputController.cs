@@ -10,7 +10,7 @@ namespace Assets.Scripts.Input
     /// </summary>
     public class TapTouchInputController : IInputController
     {
-        private bool isSystemleft;
+        private bool isSystemLeft;
         private int leftBoundary;
         private int rightBoundary;
         private int screenCenter;
@@ -21,7 +21,7 @@ namespace Assets.Scripts.Input
 
         public TapTouchInputController(bool isSystemLeft)
         {   
-            this.isSystemleft = isSystemLeft;
+            this.isSystemLeft = isSystemLeft;
             this.leftBoundary = GeneralSettings.Controls.GetLeftScreenBoundary(isSystemLeft);
             this.rightBoundary = GeneralSettings.Controls.GetRightScreenBoundary(isSystemLeft);
             // For example, the right lane on a 1080-pixel screen spans 540–1080, so its center is

@@ -23,7 +23,7 @@ namespace Assets.Scripts.RingSpawnManager
         {
             // Looked up on every access, so a PrefabManager that replaced the old one after a
             // scene load is used.
-            get { return PrefabManager.GetIntance(); }
+            get { return PrefabManager.GetInstance(); }
         }
         protected TrackEntityRing LastRing { get; set; }
         protected TrackEntityRing OneBeforeLastRing { get; set; }
