@@ -65,7 +65,7 @@ namespace Assets.Scripts.UI
             }
 
             // One save covers both the score and the currency changes.
-            GameSaveManager.GetInstance().Save();
+            gameSaveManager.Save();
         }
 
         void Start()

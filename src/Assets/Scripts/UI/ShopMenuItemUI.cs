@@ -49,7 +49,7 @@ namespace Assets.Scripts.UI
             ButtonOverlay.GetComponent<Button>().interactable = isUnlocked;
             LockedText.SetActive(!isUnlocked);
 
-            if (ShopSettings.IsUpgradeUnlocked(upgradeItem))
+            if (isUnlocked)
             {
                 // Level 15 is the cap, and from there no price is shown.
                 if(progress >= 15)
